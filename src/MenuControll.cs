@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.scriptGame;
+using unit = Assets.scriptGame.unit;
 
 
 /// <summary>

@@ -105,7 +105,7 @@ namespace Assets.scriptGame.unit
                     }
                     else
                     if (fromStep == "e1" && toPoint == "c1" && desk.unitOnDesk[0, 1] == null && desk.unitOnDesk[0, 2] == null && desk.unitOnDesk[0, 3] == null &&
-                        MoveBase.kingm[1] == 0 && MoveBase.kingm[0] == 0 && MoveBase.bestmuves.IndexOf("OO-O", StringComparison.OrdinalIgnoreCase) > 0)
+                        MoveBase.kingm[1] == 0 && MoveBase.kingm[0] == 0 && MoveBase.bestmuves.IndexOf("O-O-O", StringComparison.OrdinalIgnoreCase) > 0)
                     {
                         MoveBase.r = true;
                         GameObject.Find("WhiteRook").transform.position = GameObject.Find("d1").transform.position;
@@ -115,7 +115,7 @@ namespace Assets.scriptGame.unit
                     }
                     else
                     if (fromStep == "e8" && toPoint == "c8" && desk.unitOnDesk[7, 1] == null && desk.unitOnDesk[7, 2] == null && desk.unitOnDesk[7, 3] == null &&
-                        MoveBase.kingm[4] == 0 && MoveBase.kingm[3] == 0 && MoveBase.bestmuves.IndexOf("OO-O", StringComparison.OrdinalIgnoreCase) > 0)
+                        MoveBase.kingm[4] == 0 && MoveBase.kingm[3] == 0 && MoveBase.bestmuves.IndexOf("O-O-O", StringComparison.OrdinalIgnoreCase) > 0)
                     {
                         MoveBase.r = true;
                         GameObject.Find("BlackRook").transform.position = GameObject.Find("d8").transform.position;
