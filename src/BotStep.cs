@@ -39,15 +39,14 @@ public class BotStep : MonoBehaviour {
         if (newP == "none" && Assets.scriptGame.desk.EndGame!=true)
         {
            
-            int _lvl = 0;
+            int _lvl = 10;
             if (PlayerPrefs.HasKey("LevlENgine"))
                 _lvl = PlayerPrefs.GetInt("LevlENgine");
             string _do = string.Empty;
             desk.gamepanel.SetActive(false);
             desk.EndGame = true;
             desk.LoadFile();
-            // Level is used as a 1-based index; if the key is missing _lvl stays 0 and this index
-            // is -1.
+            // Level is used as a 1-based index; if the key is missing it is 10, as in the menu.
             _do = desk.LoadStaticsList[_lvl - 1];
             if(desk.pic_unitWhite==true && desk.bot == false && desk.Pvp == false)
             {
@@ -83,6 +82,9 @@ public class BotStep : MonoBehaviour {
             desk.panelGameOver.SetActive(true);            
         }
         MoveBase.CheckDrow();
+        // With no move there is nothing to play.
+        if (newP == "none")
+            return;
         // The first two characters give the source square and the last two the target, so "e2e4"
         // splits into "e2" and "e4".
         Assets.scriptGame.converter.convert(newP.Remove(2, 2), out x, out y);
