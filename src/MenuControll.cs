@@ -81,10 +81,21 @@ public class MenuControll : MonoBehaviour {
 			}
 		}
 
-		// Sound2OnOff toggles rather than applies, so this assumes piece sounds start unmuted and
-		// flips them to match a saved "OFF"; a saved "ON" flips them to muted.
+		// Sound2OnOff toggles rather than applies, so it is called only when the saved value differs
+		// from the board sound's current state.
 		if (PlayerPrefs.HasKey("Sound")){
-			Sound2OnOff();
+			if ((PlayerPrefs.GetString("Sound") == "OFF") != desk.TopTop.mute){
+				Sound2OnOff();
+			}
+		}
+
+		if (PlayerPrefs.HasKey("Shad")){
+			if (PlayerPrefs.GetInt("Shad") == 1){
+				Light.GetComponent<Light>().shadows = LightShadows.Hard;
+			}
+			else {
+				Light.GetComponent<Light>().shadows = LightShadows.None;
+			}
 		}
 
 		if (PlayerPrefs.HasKey("StatCam")){
@@ -380,6 +391,9 @@ public class MenuControll : MonoBehaviour {
 		}
 		if (PlayerPrefs.HasKey("StatCam")){
 			StatCam.text = (PlayerPrefs.GetString("StatCam"));
+		}
+		if (PlayerPrefs.HasKey("ShadOn")){
+			ShadowBtn.GetComponent<Text>().text = PlayerPrefs.GetString("ShadOn");
 		}
 		//Quality
 			ChengQuality(0);

@@ -63,8 +63,8 @@ public static class Host
                 square.GetComponent<BoxCollider>().size = new Vector3(1, 0.1f, 1);
                 square.GetComponent<BoxCollider>().center = new Vector3(0, -0.05f, 0);
             }
-        camera = new GameObject("Main Camera", typeof(Camera), typeof(AudioSource), typeof(desk), typeof(MenuControll),
-            typeof(DDShess), typeof(MoveBase), typeof(WhiteQueen), typeof(SetUnitToDefaulPosition), typeof(NetworkView),
+        camera = new GameObject("Main Camera", typeof(Camera), typeof(AudioSource), typeof(SetUnitToDefaulPosition), typeof(desk),
+            typeof(MenuControll), typeof(DDShess), typeof(MoveBase), typeof(WhiteQueen), typeof(NetworkView),
             typeof(ServerCreate)) { tag = "MainCamera" };
         var follow = new GameObject("FollowCamera", typeof(Camera), typeof(AutoCam)) { tag = "MainCamera" };
         follow.GetComponent<Camera>().enabled = false;
@@ -228,6 +228,10 @@ public static class Host
         sb.Append("moves: ").Append(MoveBase.historymoves).Append('\n');
         sb.Append("panels: ").Append(string.Join(" ", panels.Where(p => p.activeInHierarchy && panelNames.Contains(p.name)).Select(p => p.name))).Append('\n');
         sb.Append("labels: ").Append(string.Join(", ", panels.Where(p => p.activeInHierarchy && p.GetComponent<Text>().text != "").Select(p => p.name + " " + p.GetComponent<Text>().text))).Append('\n');
+        var light = camera.GetComponent<MenuControll>().Light.GetComponent<Light>();
+        sb.Append("settings: quality ").Append(QualitySettings.GetQualityLevel() + 1).Append(", light ").Append(light.intensity.ToString("0.##", CultureInfo.InvariantCulture))
+            .Append(", shadows ").Append(light.shadows).Append(", music ").Append(camera.GetComponent<MenuControll>().Sound.GetComponent<AudioSource>().isPlaying ? "on" : "off")
+            .Append(", piece sounds ").Append(desk.TopTop.mute ? "off" : "on").Append(", static camera ").Append(desk.StaticCam ? "on" : "off").Append('\n');
         var view = Camera.main;
         if (view != null)
             sb.Append("camera: ").Append(view.gameObject.name).Append(' ').Append(view.transform.position).Append(" turned ").Append(view.transform.eulerAngles).Append('\n');
