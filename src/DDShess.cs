@@ -23,8 +23,7 @@ public class DDShess : MonoBehaviour {
 
         if (unitOnDDesk[nx, ny] != null)//если конечная точка не пустая то уничтожить юнита в ней
         {
-            // Only 30 slots exist and l is never reset here, so a long run of captures without a
-            // start-position reset overflows the array.
+            // l is the next free slot of the 30; startLoc resets it with the list at each new game.
             DDeadUnit[l] = unitOnDDesk[nx, ny];
             unitOnDDesk[nx, ny].SetActive(false);
             l++;
@@ -114,8 +113,9 @@ public class DDShess : MonoBehaviour {
     }
     private void startLoc()//Начальные позиции юнитов
     {
-        // Clears the captured list; l is not reset.
+        // Clears the captured list and its next free slot.
         DDeadUnit = new GameObject[30];
+        l = 0;
         unitOnDDesk = new GameObject[8, 8];
         //white unit
         unitOnDDesk[0, 0] = wr; unitOnDDesk[0, 1] = wn; unitOnDDesk[0, 2] = wb; unitOnDDesk[0, 3] = wq; unitOnDDesk[0, 4] = wk; unitOnDDesk[0, 5] = wb1; unitOnDDesk[0, 6] = wn1; unitOnDDesk[0, 7] = wr1;

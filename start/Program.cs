@@ -54,7 +54,8 @@ public static class Host
         Loop.Reset();
         panels.Clear();
         pieces.Clear();
-        WhiteQueen.player = null;
+        WhiteQueen.player = null;  // what a launch before this one, in this process, left
+        desk.StaticCam = desk.Server = false;
         for (int r = 0; r < 8; r++)
             for (int f = 0; f < 8; f++)
             {

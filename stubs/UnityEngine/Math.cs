@@ -63,6 +63,8 @@ namespace UnityEngine
             get
             {
                 double sx = Math.Clamp(2 * (w * x - y * z), -1.0, 1.0);
+                if (Math.Abs(sx) > 0.999999) // looking straight up or down: the turn is all about Y
+                    return new Vector3(Deg(Math.Sign(sx) * Math.PI / 2), Deg(2 * Math.Atan2(y, w)), 0);
                 double ex = Math.Asin(sx);
                 double ey = Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));
                 double ez = Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
