@@ -113,11 +113,19 @@ namespace Assets.scriptGame{
 				desk.gamepanel.SetActive(true);
 		}
 		
+		/// <summary>
+		/// The joining side plays Black.
+		/// </summary>
 		void OnConnectedToServer() {                /// при подключений к серверу (окно подкл)
 			BTN.SetActive(true);
 			TEX.SetActive(false);
 			panelLoad.SetActive(false);
 			panelload2.SetActive(false);
+			desk.Pvp = true;
+			desk.bot = false;
+			desk.OnlineP = true;
+			desk._who = "Black";
+			GameObject.Find("Main Camera").GetComponent<desk>().ChangWhiteOrBlack();
 			desk.gamepanel.SetActive(true);
 		}
 		
@@ -164,6 +172,8 @@ namespace Assets.scriptGame{
 			}
 
 				unit.WhiteQueen.toPoint(figure, out1);
+				// toPoint marks every move as local; a received one is not sent back.
+				desk.Send = false;
 	
 		}
 		

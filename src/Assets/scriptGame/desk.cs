@@ -127,7 +127,7 @@ namespace Assets.scriptGame
             }
             GetComponent<DDShess>().StateStartPos();
             GetComponent<MenuControll>().FrontCam();
-            if (pic_unitWhite || bot)
+            if ((pic_unitWhite && !Pvp) || bot)
                 BotStep.startbot("startpos moves ");
         }
 
