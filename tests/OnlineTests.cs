@@ -24,6 +24,7 @@ public class OnlineTests : Scene
         Type("ServerCreate.CreateServer");
         using var peer = new TcpClient();
         peer.Connect(IPAddress.Loopback, 4585);
+        peer.ReceiveTimeout = 5000;
         var reader = new StreamReader(peer.GetStream());
         var writer = new StreamWriter(peer.GetStream()) { AutoFlush = true };
         Until(() => desk.OnlineP);

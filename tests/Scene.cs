@@ -7,11 +7,17 @@ using Xunit;
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>A new launch of the game with its own data folder, driven by typed lines.</summary>
-public abstract class Scene
+public abstract class Scene : IDisposable
 {
     protected readonly string data = Path.Combine(Path.GetTempPath(), "chess3d-test-" + Guid.NewGuid().ToString("N"));
 
     protected Scene() => Launch();
+
+    public void Dispose()
+    {
+        if (Directory.Exists(data))
+            Directory.Delete(data, true);
+    }
 
     protected void Launch()
     {
