@@ -14,8 +14,6 @@ namespace UnityEngine
     {
         public string name;
         public static implicit operator bool(Object o) => (object)o != null;
-        public static T FindObjectOfType<T>() where T : Component =>
-            GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
         public override string ToString() => name;
     }
 
@@ -83,7 +81,6 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 forward => rotation * Vector3.forward;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
     }
 

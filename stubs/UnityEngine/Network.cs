@@ -31,7 +31,6 @@ namespace UnityEngine
         static TcpClient peer;
         static StreamWriter writer;
         public static bool isServer { get; private set; }
-        public static bool isClient { get; private set; }
         public static NetworkPlayer player => new NetworkPlayer();
 
         public static void InitializeSecurity() { }
@@ -65,7 +64,6 @@ namespace UnityEngine
                     Loop.Post(() => Loop.Broadcast("OnFailedToConnect", NetworkConnectionError.ConnectionFailed));
                     return;
                 }
-                isClient = true;
                 Attach(c, "OnConnectedToServer", "OnDisconnectedFromServer");
             });
             return NetworkConnectionError.NoError;
@@ -114,7 +112,7 @@ namespace UnityEngine
             c?.Close();
             listener?.Stop();
             listener = null;
-            isServer = isClient = false;
+            isServer = false;
         }
 
         public static void Disconnect() => Close();
