@@ -4,7 +4,6 @@ using UnityEngine;
 using StockFishPortApp_5._0;
 using Assets.scriptGame.unit;
 using Assets.scriptGame;
-using System.Collections.Generic;
 using Assets.scriptGame.battle;
 /// <summary>
 /// Drives one engine reply: runs the UCI command, reads the chosen move, records the result if the
@@ -36,7 +35,7 @@ public class BotStep : MonoBehaviour {
         }
 
         // Checking EndGame keeps the result from being recorded twice for one game.
-        if (newP == "none" && Assets.scriptGame.desk.EndGame!=true)
+        if (newP == "none" && desk.EndGame!=true)
         {
            
             int _lvl = 10;
@@ -87,7 +86,7 @@ public class BotStep : MonoBehaviour {
             return;
         // The first two characters give the source square and the last two the target, so "e2e4"
         // splits into "e2" and "e4".
-        Assets.scriptGame.converter.convert(newP.Remove(2, 2), out x, out y);
+        converter.convert(newP.Remove(2, 2), out x, out y);
         string b = newP.Substring(2);
         desk.unitName = desk.unitOnDesk[x, y];
         WhiteQueen.toPoint(b, GameObject.Find(desk.unitOnDesk[x, y]));
