@@ -197,16 +197,16 @@ public class MenuControll : MonoBehaviour {
 					// static camera.
 					if (PlayerPrefs.GetString ("StatCam") == "OFF") {
 						desk.StaticCam = true;
-						unit.WhiteQueen.jj = false;
+						unit.WhiteQueen.camMoved = false;
 					} else {
-						unit.WhiteQueen.jj = false;
+						unit.WhiteQueen.camMoved = false;
 						desk.StaticCam = false;
 						// Once a move has been made, the follow camera c2 takes over from c1 at
 						// the default zoom.
 						if (unit.MoveBase.historymoves != null && unit.MoveBase.historymoves.Length > 0){
 							unit.WhiteQueen.c1.enabled = false;
 							unit.WhiteQueen.c2.enabled = true;
-							unit.WhiteQueen.jj = false;
+							unit.WhiteQueen.camMoved = false;
 						}
 					} 
 					if (desk.proVersin == true) {
@@ -244,14 +244,14 @@ public class MenuControll : MonoBehaviour {
 				case 0:
 					if (PlayerPrefs.GetString ("StatCam") == "OFF") {
 						desk.StaticCam = true;
-						unit.WhiteQueen.jj = false;
+						unit.WhiteQueen.camMoved = false;
 					} else {
-						unit.WhiteQueen.jj = false;
+						unit.WhiteQueen.camMoved = false;
 						desk.StaticCam = false;		
 						if (unit.MoveBase.historymoves != null && unit.MoveBase.historymoves.Length > 0){
 							unit.WhiteQueen.c1.enabled = false;
 							unit.WhiteQueen.c2.enabled = true;
-							unit.WhiteQueen.jj = false;
+							unit.WhiteQueen.camMoved = false;
 						}
 					}
 				PosCam = new Vector3 (-x, 14, 11);
@@ -311,7 +311,7 @@ public class MenuControll : MonoBehaviour {
 		if (unit.MoveBase.historymoves != null && unit.MoveBase.historymoves.Length > 0){
 			unit.WhiteQueen.c1.enabled = false;
 			unit.WhiteQueen.c2.enabled = true;
-			unit.WhiteQueen.jj = false;
+			unit.WhiteQueen.camMoved = false;
 		}
 		CamFront = true;
 		CamBack = false;

@@ -39,19 +39,19 @@ namespace Assets.scriptGame.unit
         public GameObject cub;
         private static int xcm;
         private static int ycm;
-        private static GameObject j;
+        private static GameObject followCam;
         public static Camera c1;
         public static Camera c2;
-        public static bool jj = false;
+        public static bool camMoved = false;
         public static Vector3 corectirovka;
 
         void Start()
         {
             box = cub;
-            j = jera;
+            followCam = jera;
             c1 = cam1;
             c2 = cam2;
-            jj = false;
+            camMoved = false;
         }
         /// <summary>
         /// Starts a move of _player to the square named toPoint. It queues the move history in the
@@ -176,10 +176,10 @@ namespace Assets.scriptGame.unit
                 {
                     // Front camera mode turns the follow marker to about the reverse of the
                     // piece's heading (170 degrees) and moves the view onto the second camera.
-                    Vector3 masha = (player.transform.rotation).eulerAngles;
-                    masha = new Vector3(masha.x, masha.y + 170, masha.z);
-                    box.transform.rotation = Quaternion.Euler(masha);
-                    j.GetComponent<AutoCam>().SetTarget(box.transform);
+                    Vector3 angles = player.transform.rotation.eulerAngles;
+                    angles = new Vector3(angles.x, angles.y + 170, angles.z);
+                    box.transform.rotation = Quaternion.Euler(angles);
+                    followCam.GetComponent<AutoCam>().SetTarget(box.transform);
                     c1.enabled = false;
                     CamChang();
                     c2.enabled = true;
@@ -192,7 +192,7 @@ namespace Assets.scriptGame.unit
                 // Example with stopStart 5 and speed 2: at distance 2.5 the step speed is Lerp(1,
                 // 2, 0.5) = 1.5 units per second, and it falls toward 1 as the piece nears the
                 // square.
-                player.transform.position = Vector3.MoveTowards(player.transform.position, target, mag > stopStart ? speed * Time.deltaTime : Mathf.Lerp(speed * 0.5f, speed, (float)(mag / stopStart)) * Time.deltaTime);
+                player.transform.position = Vector3.MoveTowards(player.transform.position, target, mag > stopStart ? speed * Time.deltaTime : Mathf.Lerp(speed * 0.5f, speed, mag / stopStart) * Time.deltaTime);
                 ray = new Ray(player.transform.position, new Vector3(0, 0, 0));
                 if (Physics.Raycast(ray, out hit, 1000))
                     player.transform.position = new Vector3(player.transform.position.x, hit.point.y + heightPlayer, player.transform.position.z);
@@ -201,7 +201,7 @@ namespace Assets.scriptGame.unit
             // test is reached.
             if (player && target == player.transform.position)
             {
-                ShopShop();
+                FreeBoard();
                 if (player.GetComponent<Animator>())
                     player.GetComponent<Animator>().Play("Idle");
                 if (player.GetComponent<AudioSource>())
@@ -210,7 +210,7 @@ namespace Assets.scriptGame.unit
                 if (!desk.bot && MenuControll.CamFront == true && desk.StaticCam != true)
                 {
                     CamChang();
-                    j.GetComponent<AutoCam>().SetTarget(c1.transform);
+                    followCam.GetComponent<AutoCam>().SetTarget(c1.transform);
                 }
 
                  // In an online game a move that did not start here is not echoed back or handed
@@ -222,8 +222,8 @@ namespace Assets.scriptGame.unit
                 {
                     // The last token of the history is taken as the move just played and sent to
                     // the server.
-                    string[] hh = MoveBase.historymoves.Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries);
-                    string lastmove = hh[hh.Length-1];
+                    string[] moves = MoveBase.historymoves.Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries);
+                    string lastmove = moves[moves.Length-1];
                     ServerCreate.function(lastmove);
                 }
 
@@ -231,17 +231,17 @@ namespace Assets.scriptGame.unit
                 // engine plays the side opposite the moved piece, or always in bot mode, and never
                 // in player-versus-player.
                 if (player && walk && desk.pic_unitBlack && player.tag == "White" && desk.WhoGame && !desk.Pvp)
-                        br();
+                        BotReply();
                 else
                 if (player && walk && desk.pic_unitWhite && player.tag == "Black" && !desk.WhoGame && !desk.Pvp)
-                        br();
+                        BotReply();
                 else
                 if (player && walk && desk.bot && !MoveBase.FlagObm && !desk.Pvp)
-                        br();
+                        BotReply();
             }
         }
 
-        private static void br()
+        private static void BotReply()
         {
             if (desk.panelGameOver.activeSelf != true)
                 BotStep.startbot("startpos moves " + MoveBase.historymoves);
@@ -269,7 +269,7 @@ namespace Assets.scriptGame.unit
             target = GameObject.Find(toPoint).transform.position;
         }
 
-        private static void ShopShop()
+        private static void FreeBoard()
         {
             if (!desk.flagTop)
             {
@@ -278,14 +278,14 @@ namespace Assets.scriptGame.unit
         }
 
         /// <summary>
-        /// Moves the main camera by corectirovka only the first time. jj keeps repeat calls from
-        /// moving it again, and Start resets it.
+        /// Moves the main camera by corectirovka only the first time. camMoved keeps repeat calls
+        /// from moving it again, and Start resets it.
         /// </summary>
         private static void CamChang()
         {
-            if (!jj)
+            if (!camMoved)
                 c1.transform.position -= corectirovka;
-            jj = true;
+            camMoved = true;
         }
     }
 }
