@@ -138,7 +138,7 @@ namespace Assets.scriptGame{
 		/// Sends a move to every other peer; neunet is set only in Start, so this needs a
 		/// ServerCreate to have started.
 		/// </summary>
-		public static void function(string Step){              /// оправка хода 
+		public static void SendMove(string Step){              /// оправка хода 
 			neunet.GetComponent<NetworkView>().RPC("SendStep", RPCMode.Others, Step);
 			desk.Send = false;
 		}
@@ -155,7 +155,7 @@ namespace Assets.scriptGame{
 			}
 			int i  = 0;
 			int j = 0;
-			string figure = step.Substring(2);
+			string target = step.Substring(2);
 			string point = step.Remove(2, step.Length-2);
 			converter.convert(point, out i, out j);
 			// Squares outside the board array, or with no matching object in the scene, are
@@ -163,15 +163,15 @@ namespace Assets.scriptGame{
 			if (i < 0 || j < 0 || i >= desk.unitOnDesk.GetLength(0) || j >= desk.unitOnDesk.GetLength(1)){
 				return;
 			}
-			GameObject out1;
+			GameObject piece;
 
-			if (UnityEngine.GameObject.Find(desk.unitOnDesk[i ,j])){
-				out1 = UnityEngine.GameObject.Find(desk.unitOnDesk[i ,j]);
+			if (GameObject.Find(desk.unitOnDesk[i ,j])){
+				piece = GameObject.Find(desk.unitOnDesk[i ,j]);
 			} else {
 				return;
 			}
 
-				unit.WhiteQueen.toPoint(figure, out1);
+				unit.WhiteQueen.toPoint(target, piece);
 				// toPoint marks every move as local; a received one is not sent back.
 				desk.Send = false;
 	

@@ -224,7 +224,7 @@ namespace Assets.scriptGame.unit
                     // the server.
                     string[] moves = MoveBase.historymoves.Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries);
                     string lastmove = moves[moves.Length-1];
-                    ServerCreate.function(lastmove);
+                    ServerCreate.SendMove(lastmove);
                 }
 
                 // Hands the reply to the engine only after a piece that has finished walking. The
