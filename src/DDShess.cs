@@ -12,7 +12,7 @@ public class DDShess : MonoBehaviour {
     private static Dictionary<string, int> dn;
     private static Dictionary<string, int> dp;
     public static GameObject[] DDeadUnit = new GameObject[30];
-    private static int l = 0;
+    private static int deadCount = 0;
 
     /// <summary>
     /// Capturing hides the taken piece and keeps it in DDeadUnit instead of destroying it, so
@@ -23,10 +23,11 @@ public class DDShess : MonoBehaviour {
 
         if (unitOnDDesk[nx, ny] != null)//если конечная точка не пустая то уничтожить юнита в ней
         {
-            // l is the next free slot of the 30; startLoc resets it with the list at each new game.
-            DDeadUnit[l] = unitOnDDesk[nx, ny];
+            // deadCount is the next free slot of the 30; startLoc resets it with the list at each new
+            // game.
+            DDeadUnit[deadCount] = unitOnDDesk[nx, ny];
             unitOnDDesk[nx, ny].SetActive(false);
-            l++;
+            deadCount++;
         }
         unitOnDDesk[nx, ny] = unitOnDDesk[x, y];
         unitOnDDesk[x, y] = null;
@@ -115,7 +116,7 @@ public class DDShess : MonoBehaviour {
     {
         // Clears the captured list and its next free slot.
         DDeadUnit = new GameObject[30];
-        l = 0;
+        deadCount = 0;
         unitOnDDesk = new GameObject[8, 8];
         //white unit
         unitOnDDesk[0, 0] = wr; unitOnDDesk[0, 1] = wn; unitOnDDesk[0, 2] = wb; unitOnDDesk[0, 3] = wq; unitOnDDesk[0, 4] = wk; unitOnDDesk[0, 5] = wb1; unitOnDDesk[0, 6] = wn1; unitOnDDesk[0, 7] = wr1;

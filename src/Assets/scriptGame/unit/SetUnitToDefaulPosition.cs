@@ -121,7 +121,7 @@ namespace Assets.scriptGame.unit
         /// True selects the first skin, false the second. The button only flips this flag and its
         /// sprite, and tik applies it.
         /// </summary>
-        private bool g = true;
+        private bool firstSkin = true;
 
         void Start()
         {
@@ -136,20 +136,20 @@ namespace Assets.scriptGame.unit
         /// </summary>
         public void clicForServ()
         {
-            if (g == false)
+            if (firstSkin == false)
             {
-                g = true;
+                firstSkin = true;
                 Btn.GetComponent<Image>().sprite = Elep;
             }else
             {
-                g = false;
+                firstSkin = false;
                 Btn.GetComponent<Image>().sprite = Osel;
             }
         }
 
         public void tik()
         {
-            ChangeSkin(g);
+            ChangeSkin(firstSkin);
         }
 
         /// <summary>
