@@ -109,7 +109,7 @@ namespace Assets.scriptGame
             WhiteQueen.toPoint(null, null);
             MoveBase.historymoves = "";
             MoveBase.kingm = new int[6];
-            MoveBase.r = MoveBase.FlagObm = MoveBase.BotObmen = false;
+            MoveBase.castled = MoveBase.FlagObm = MoveBase.BotObmen = false;
             WhoGame = false;
             flagTop = true;
             EndGame = false;

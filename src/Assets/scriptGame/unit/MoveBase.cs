@@ -17,7 +17,7 @@ namespace Assets.scriptGame.unit
         public static string bestmuves = "";
         /// <summary>Moved flags of the a1 rook, white king, h1 rook, a8 rook, black king, h8 rook.</summary>
         public static int[] kingm = new int[6];
-        public static bool r;
+        public static bool castled;
         public static bool FlagObm;
         public static bool BotObmen;
         public static string Newp;
@@ -64,7 +64,7 @@ namespace Assets.scriptGame.unit
             for (int i = 0; i < kingSquares.Length; i++)
                 if (from == kingSquares[i] || to == kingSquares[i])
                     kingm[i] = 1;
-            r = false;
+            castled = false;
             desk.WhoGame = !desk.WhoGame;
             desk.flagTop = false;
             topoint = to;

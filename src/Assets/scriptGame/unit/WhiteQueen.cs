@@ -85,7 +85,7 @@ namespace Assets.scriptGame.unit
                     if (fromStep == "e8" && toPoint == "g8" && desk.unitOnDesk[7, 6] == null && desk.unitOnDesk[7, 5] == null &&
                         MoveBase.kingm[4] == 0 && MoveBase.kingm[5] == 0 && MoveBase.bestmuves.IndexOf("O-O", StringComparison.OrdinalIgnoreCase) > 0)
                     {
-                        MoveBase.r = true;
+                        MoveBase.castled = true;
                         // The rook jumps straight to its castled square with no animation. Only
                         // the king walks, and the board array and DDShess are updated to match.
                         GameObject.Find("BlackRook1").transform.position = GameObject.Find("f8").transform.position;
@@ -97,7 +97,7 @@ namespace Assets.scriptGame.unit
                     if (fromStep == "e1" && toPoint == "g1" && desk.unitOnDesk[0, 6] == null && desk.unitOnDesk[0, 5] == null &&
                         MoveBase.kingm[1] == 0 && MoveBase.kingm[2] == 0 && MoveBase.bestmuves.IndexOf("O-O", StringComparison.OrdinalIgnoreCase) > 0)
                     {
-                        MoveBase.r = true;
+                        MoveBase.castled = true;
                         GameObject.Find("WhiteRook1").transform.position = GameObject.Find("f1").transform.position;
                         desk.unitOnDesk[0, 7] = null;
                         desk.unitOnDesk[0, 5] = "WhiteRook1";
@@ -107,7 +107,7 @@ namespace Assets.scriptGame.unit
                     if (fromStep == "e1" && toPoint == "c1" && desk.unitOnDesk[0, 1] == null && desk.unitOnDesk[0, 2] == null && desk.unitOnDesk[0, 3] == null &&
                         MoveBase.kingm[1] == 0 && MoveBase.kingm[0] == 0 && MoveBase.bestmuves.IndexOf("O-O-O", StringComparison.OrdinalIgnoreCase) > 0)
                     {
-                        MoveBase.r = true;
+                        MoveBase.castled = true;
                         GameObject.Find("WhiteRook").transform.position = GameObject.Find("d1").transform.position;
                         desk.unitOnDesk[0, 0] = null;
                         desk.unitOnDesk[0, 3] = "WhiteRook";
@@ -117,7 +117,7 @@ namespace Assets.scriptGame.unit
                     if (fromStep == "e8" && toPoint == "c8" && desk.unitOnDesk[7, 1] == null && desk.unitOnDesk[7, 2] == null && desk.unitOnDesk[7, 3] == null &&
                         MoveBase.kingm[4] == 0 && MoveBase.kingm[3] == 0 && MoveBase.bestmuves.IndexOf("O-O-O", StringComparison.OrdinalIgnoreCase) > 0)
                     {
-                        MoveBase.r = true;
+                        MoveBase.castled = true;
                         GameObject.Find("BlackRook").transform.position = GameObject.Find("d8").transform.position;
                         desk.unitOnDesk[7, 0] = null;
                         desk.unitOnDesk[7, 3] = "BlackRook";
