@@ -1,4 +1,5 @@
 using Assets.scriptGame;
+using Assets.scriptGame.unit;
 using UnityEngine;
 using Xunit;
 
@@ -18,7 +19,7 @@ public class OptionsTests : Scene
     }
 
     static bool PiecesMuted() =>
-        Assets.scriptGame.unit.SetUnitToDefaulPosition.UnitArray[1, 4].GetComponent<AudioSource>().mute;
+        SetUnitToDefaulPosition.UnitArray[1, 4].GetComponent<AudioSource>().mute;
 
     [Fact]
     public void PieceSoundsSavedOnComeBackUnmuted()
